@@ -14,7 +14,7 @@ namespace RcmCommonUtils
         /// <summary>
         /// HTTP Error code for TooManyRequests.
         /// </summary>
-        public const HttpStatusCode TooManyRequestsStatusCode = (HttpStatusCode)429;
+        public const HttpStatusCode TooManyRequestsStatusCode = HttpStatusCode.TooManyRequests;
 
         /// <summary>
         /// Get the message from the exception recursively.

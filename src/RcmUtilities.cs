@@ -467,8 +467,7 @@ namespace RcmCommonUtils
         /// <returns>Hash computed for the data in the buffer</returns>
         public static string ComputeHash<T>(T hash, byte[] buffer, int index, int count) where T : HashAlgorithm
         {
-            string computedHashValue = BitConverter.ToString(hash.ComputeHash(buffer, index, count)).Replace("-", string.Empty);
-            return computedHashValue;
+            return BitConverter.ToString(hash.ComputeHash(buffer, index, count)).Replace("-", string.Empty);
         }
 
         /// <summary>
